@@ -19,6 +19,7 @@ public class Enemy : MonoBehaviour
 
     public void Start()
     {
+        StartCoroutine(DoZSteps());
     }
 
     public void Update()
@@ -45,7 +46,7 @@ public class Enemy : MonoBehaviour
     }
 
     /// <summary>
-    /// Random walk across the depth lanes; only runs if another script starts it.
+    /// Random walk across the depth lanes, started in Start.
     /// </summary>
     private IEnumerator DoZSteps()
     {

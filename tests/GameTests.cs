@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -190,6 +191,25 @@ public class GameTests
         Run("wait 10");
         Assert.DoesNotContain(enemy.gameObject, Engine.objects);
         Assert.DoesNotContain(pickup.gameObject, Engine.objects);
+    }
+
+    [Fact]
+    public void EnemiesStepBetweenWholeLanes()
+    {
+        Untouchable(Play());
+        Dictionary<Enemy, float> spawned = new Dictionary<Enemy, float>();
+        bool stepped = false;
+        for (int i = 0; i < 50; i++)
+        {
+            Run("wait 0.2");
+            foreach (Enemy enemy in All<Enemy>())
+            {
+                float z = enemy.transform.position.z;
+                Assert.Contains(z, new[] { 0f, 1f, 2f, 3f });
+                stepped |= !spawned.TryAdd(enemy, z) && spawned[enemy] != z;
+            }
+        }
+        Assert.True(stepped);
     }
 
     [Fact]
