@@ -24,16 +24,16 @@ public class CameraShake : MonoBehaviour
         {
             // Offset shrinks with the remaining time, so the shake fades from 0.1 units to zero
             // over 0.2 seconds.
-            transform.position = (Vector3)pos + UnityEngine.Random.insideUnitSphere * shakeDuration * 0.5f;
+            transform.position = pos + UnityEngine.Random.insideUnitSphere * shakeDuration * 0.5f;
             shakeDuration -= Time.deltaTime;
             yield return null;
         }
-        transform.position = (Vector3)pos;
+        transform.position = pos;
     }
 
     public void Main()
     {
     }
 
-    private object pos;
+    private Vector3 pos;
 }
