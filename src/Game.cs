@@ -43,8 +43,7 @@ public class Game : MonoBehaviour
 
     public void Update()
     {
-        Game game = this;
-        float progress = game.GetProgress();
+        float progress = GetProgress();
         Vector3 vector = indicatorT.localScale;
         // Bar grows to 8.8 units wide at full progress, with texture scale kept in step so it does
         // not stretch.
@@ -62,7 +61,7 @@ public class Game : MonoBehaviour
         {
             // Called every frame past 0.99; the isDead guard in Die makes the repeats return at
             // once.
-            StartCoroutine(game.Die());
+            StartCoroutine(Die());
         }
     }
 

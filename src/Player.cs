@@ -36,8 +36,7 @@ public class Player : MonoBehaviour
 
     public void Update()
     {
-        Player player = this;
-        player.DoControl();
+        DoControl();
     }
 
     private void DoControl()
