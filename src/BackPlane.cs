@@ -40,7 +40,7 @@ public class BackPlane : MonoBehaviour
         vector.x = newX;
         transform.localPosition = vector;
         // Destroyed once it passes x = -20; nothing here recycles it.
-        if (transform.localPosition.x < (20 * -1))
+        if (transform.localPosition.x < -20)
         {
             UnityEngine.Object.Destroy(gameObject);
         }

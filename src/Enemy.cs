@@ -39,7 +39,7 @@ public class Enemy : MonoBehaviour
         Vector3 vector = transform.localPosition;
         vector.x = newX;
         transform.localPosition = vector;
-        if (transform.localPosition.x < (10 * -1))
+        if (transform.localPosition.x < -10)
         {
             UnityEngine.Object.Destroy(gameObject);
         }
@@ -52,7 +52,7 @@ public class Enemy : MonoBehaviour
     {
         while (true)
         {
-            float step = UnityEngine.Random.Range(1f * -1, 1f);
+            float step = UnityEngine.Random.Range(-1f, 1f);
             float tz = transform.localPosition.z;
             // With range -1 to 1 and stepChance 0.7, each tick moves back 15%, forward 15% and
             // stays 70% of the time.
@@ -60,7 +60,7 @@ public class Enemy : MonoBehaviour
             {
                 tz++;
             }
-            else if (step < stepChance * -1)
+            else if (step < -stepChance)
             {
                 tz--;
             }
@@ -77,7 +77,7 @@ public class Enemy : MonoBehaviour
     {
         // Collider goes first so a falling enemy cannot hit the player again.
         UnityEngine.Object.Destroy(GetComponent<Collider>());
-        while (transform.position.y > (5 * -1))
+        while (transform.position.y > -5)
         {
             // Accelerates at 9.8 units per second squared until below y = -5.
             fallVel = fallVel + (Time.deltaTime * 9.8f);

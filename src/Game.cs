@@ -73,7 +73,7 @@ public class Game : MonoBehaviour
         int height = tex.height;
         // Centers the texture on the GUI anchor, e.g. a 200x100 image gets an inset at (-100,
         // -50).
-        go.GetComponent<GUITexture>().pixelInset = new Rect((width * -1 / 2), (height * -1 / 2), width, height);
+        go.GetComponent<GUITexture>().pixelInset = new Rect(-width / 2, -height / 2, width, height);
         return go;
     }
 

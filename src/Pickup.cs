@@ -19,7 +19,7 @@ public class Pickup : MonoBehaviour
         Vector3 vector = transform.localPosition;
         vector.x = x;
         transform.localPosition = vector;
-        if (transform.localPosition.x < (10 * -1))
+        if (transform.localPosition.x < -10)
         {
             UnityEngine.Object.Destroy(gameObject);
         }

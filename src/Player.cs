@@ -30,7 +30,7 @@ public class Player : MonoBehaviour
         livesObjects = new GameObject[lives];
         for (int x = 0; x < lives; x = checked(x + 1))
         {
-            livesObjects[x] = (GameObject)UnityEngine.Object.Instantiate(livesPrefab, new Vector3(4.5f * -1 + x, 6.3f, 0), livesPrefab.transform.localRotation);
+            livesObjects[x] = (GameObject)UnityEngine.Object.Instantiate(livesPrefab, new Vector3(-4.5f + x, 6.3f, 0), livesPrefab.transform.localRotation);
         }
     }
 

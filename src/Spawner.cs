@@ -72,7 +72,7 @@ public class Spawner : MonoBehaviour
 	{
 		while (true)
 		{
-			Vector3 position = new Vector3(17, UnityEngine.Random.Range(-4f * 1, 12f), UnityEngine.Random.Range(4, 7));
+			Vector3 position = new Vector3(17, UnityEngine.Random.Range(-4f, 12f), UnityEngine.Random.Range(4, 7));
 			var clone = (GameObject)Instantiate(plane);
 			clone.transform.position = position;
 			// planeTex needs at least one texture to index.
