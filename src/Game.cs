@@ -105,7 +105,7 @@ public class Game : MonoBehaviour
         StartCoroutine(FadeAwaySound());
         Camera.main.GetComponent<Animation>().Play();
         // Reaching the end shows texWasClose; dying earlier shows texOneLife.
-        yield return StartCoroutine(ShowGUITextureWait(!(GetProgress() > 0.99f) ? texOneLife : texWasClose));
+        yield return StartCoroutine(ShowGUITextureWait(GetProgress() > 0.99f ? texWasClose : texOneLife));
         yield return StartCoroutine(ShowGUITextureWait(texDidSomeone));
         // Enemies are cleared before the key prompt so none remain on screen.
         foreach (Enemy enemy in UnityEngine.Object.FindObjectsOfType(typeof(Enemy)))

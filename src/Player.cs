@@ -28,7 +28,7 @@ public class Player : MonoBehaviour
     {
         // One icon per starting life, placed one unit apart from x = -4.5 at height 6.3.
         livesObjects = new GameObject[lives];
-        for (int x = 0; x < lives; x = checked(x + 1))
+        for (int x = 0; x < lives; x++)
         {
             livesObjects[x] = (GameObject)UnityEngine.Object.Instantiate(livesPrefab, new Vector3(-4.5f + x, 6.3f, 0), livesPrefab.transform.localRotation);
         }
@@ -77,10 +77,10 @@ public class Player : MonoBehaviour
             // Each hit takes 0.2 of the current life, so the fifth hit empties it; the 0.01 margin
             // covers float rounding.
             inLifeLeft -= 0.2f;
-            if (!(inLifeLeft > 0.01f)) {
-                lives = checked(lives - 1);
+            if (inLifeLeft <= 0.01f) {
+                lives--;
                 inLifeLeft = 1;
-                if (!(lives < 0)) {
+                if (lives >= 0) {
                     // The decrement happens first, so lives is the index of the icon to remove.
                     UnityEngine.Object.Destroy(livesObjects[lives]);
                 }
@@ -106,7 +106,7 @@ public class Player : MonoBehaviour
             position = pickupObject.transform.localPosition;
             position.x = position.x + score / 5 * 1.2f;
             pickupObject.transform.localPosition = position;
-            score = checked(score + 1);
+            score++;
         }
     }
 
