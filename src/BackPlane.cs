@@ -25,20 +25,20 @@ public class BackPlane : MonoBehaviour
 
     public void Update()
     {
-        float x = Game.instance.GetProgress();
+        float progress = Game.instance.GetProgress();
         targetAlpha = 0.02f;
         // Flicker chance rises with progress squared: at half way a frame flickers with chance
         // 0.25, near the end almost always.
-        if (UnityEngine.Random.value < x * x)
+        if (UnityEngine.Random.value < progress * progress)
         {
-            targetAlpha = UnityEngine.Random.Range(0f, x);
+            targetAlpha = UnityEngine.Random.Range(0f, progress);
         }
         alpha = Mathf.SmoothDamp(alpha, targetAlpha, ref alphaVel, 0.05f);
         GetComponent<Renderer>().material.SetFloat("_Alpha", alpha);
         float newX = transform.localPosition.x - (Time.deltaTime * (Game.scrollSpeed * 6.4f * 2.5f * speed));
-        Vector3 vector = transform.localPosition;
-        vector.x = newX;
-        transform.localPosition = vector;
+        Vector3 localPosition = transform.localPosition;
+        localPosition.x = newX;
+        transform.localPosition = localPosition;
         // Destroyed once it passes x = -20; nothing here recycles it.
         if (transform.localPosition.x < -20)
         {

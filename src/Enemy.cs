@@ -36,9 +36,9 @@ public class Enemy : MonoBehaviour
             dx += 2 * Mathf.PI * 0.66f * rollVel / 360 * deltaTime;
         }
         float newX = transform.localPosition.x - dx;
-        Vector3 vector = transform.localPosition;
-        vector.x = newX;
-        transform.localPosition = vector;
+        Vector3 localPosition = transform.localPosition;
+        localPosition.x = newX;
+        transform.localPosition = localPosition;
         if (transform.localPosition.x < -10)
         {
             UnityEngine.Object.Destroy(gameObject);

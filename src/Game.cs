@@ -44,14 +44,14 @@ public class Game : MonoBehaviour
     public void Update()
     {
         float progress = GetProgress();
-        Vector3 vector = indicatorT.localScale;
+        Vector3 scale = indicatorT.localScale;
         // Bar grows to 8.8 units wide at full progress, with texture scale kept in step so it does
         // not stretch.
-        vector.x = progress * 8.8f;
-        indicatorT.localScale = vector;
-        Vector2 vector2 = indicatorChildR.material.mainTextureScale;
-        vector2.x = progress;
-        indicatorChildR.material.mainTextureScale = vector2;
+        scale.x = progress * 8.8f;
+        indicatorT.localScale = scale;
+        Vector2 textureScale = indicatorChildR.material.mainTextureScale;
+        textureScale.x = progress;
+        indicatorChildR.material.mainTextureScale = textureScale;
         if (!isDead)
         {
             // Volume follows progress until death, after which FadeAwaySound owns it.

@@ -16,9 +16,9 @@ public class Pickup : MonoBehaviour
     public void Update()
     {
         float x = transform.localPosition.x - (Time.deltaTime * (Game.scrollSpeed * 6.4f * 2.5f));
-        Vector3 vector = transform.localPosition;
-        vector.x = x;
-        transform.localPosition = vector;
+        Vector3 localPosition = transform.localPosition;
+        localPosition.x = x;
+        transform.localPosition = localPosition;
         if (transform.localPosition.x < -10)
         {
             UnityEngine.Object.Destroy(gameObject);
