@@ -35,9 +35,8 @@ public class BackPlane : MonoBehaviour
         }
         alpha = Mathf.SmoothDamp(alpha, targetAlpha, ref alphaVel, 0.05f);
         GetComponent<Renderer>().material.SetFloat("_Alpha", alpha);
-        float newX = transform.localPosition.x - (Time.deltaTime * (Game.scrollSpeed * 6.4f * 2.5f * speed));
         Vector3 localPosition = transform.localPosition;
-        localPosition.x = newX;
+        localPosition.x -= Time.deltaTime * (Game.scrollSpeed * 6.4f * 2.5f * speed);
         transform.localPosition = localPosition;
         // Destroyed once it passes x = -20; nothing here recycles it.
         if (transform.localPosition.x < -20)

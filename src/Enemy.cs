@@ -35,9 +35,8 @@ public class Enemy : MonoBehaviour
             // second moves about 4.15 extra units per second.
             dx += 2 * Mathf.PI * 0.66f * rollVel / 360 * deltaTime;
         }
-        float newX = transform.localPosition.x - dx;
         Vector3 localPosition = transform.localPosition;
-        localPosition.x = newX;
+        localPosition.x -= dx;
         transform.localPosition = localPosition;
         if (transform.localPosition.x < -10)
         {
@@ -81,9 +80,8 @@ public class Enemy : MonoBehaviour
         {
             // Accelerates at 9.8 units per second squared until below y = -5.
             fallVel = fallVel + (Time.deltaTime * 9.8f);
-            float newY = transform.position.y - (fallVel * Time.deltaTime);
             Vector3 position = transform.position;
-            position.y = newY;
+            position.y -= fallVel * Time.deltaTime;
             transform.position = position;
             yield return null;
         }

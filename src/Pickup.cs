@@ -15,9 +15,8 @@ public class Pickup : MonoBehaviour
 
     public void Update()
     {
-        float x = transform.localPosition.x - (Time.deltaTime * (Game.scrollSpeed * 6.4f * 2.5f));
         Vector3 localPosition = transform.localPosition;
-        localPosition.x = x;
+        localPosition.x -= Time.deltaTime * (Game.scrollSpeed * 6.4f * 2.5f);
         transform.localPosition = localPosition;
         if (transform.localPosition.x < -10)
         {
@@ -34,9 +33,8 @@ public class Pickup : MonoBehaviour
         {
             // Alpha runs from 1 to 0 in about one second while it rises 2 units per second.
             alpha -= Time.deltaTime;
-            float newY = transform.position.y + (2f * Time.deltaTime);
             Vector3 position = transform.position;
-            position.y = newY;
+            position.y += 2f * Time.deltaTime;
             transform.position = position;
             GetComponent<Renderer>().material.SetFloat("_Alpha", alpha);
             yield return null;

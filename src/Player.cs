@@ -102,8 +102,6 @@ public class Player : MonoBehaviour
             // Collected icons stack in rows of five: 0.1 deeper within a row, 1.2 across per row,
             // so the seventh pickup sits at +0.1 z, +1.2 x.
             position.z = position.z + score % 5 * 0.1f;
-            pickupObject.transform.localPosition = position;
-            position = pickupObject.transform.localPosition;
             position.x = position.x + score / 5 * 1.2f;
             pickupObject.transform.localPosition = position;
             score++;

@@ -16,9 +16,8 @@ public class ScrollWires : MonoBehaviour
     public void Update()
     {
         // The offset keeps growing without wrapping.
-        float x = material.mainTextureOffset.x + (Time.deltaTime * Game.scrollSpeed);
         Vector2 textureOffset = material.mainTextureOffset;
-        textureOffset.x = x;
+        textureOffset.x += Time.deltaTime * Game.scrollSpeed;
         material.mainTextureOffset = textureOffset;
     }
 
