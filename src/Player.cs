@@ -94,7 +94,7 @@ public class Player : MonoBehaviour
                 lifeObject.transform.localScale = lifeObject.transform.localScale * 0.9f;
             }
         } else {
-            Pickup pickup = (Pickup)(other.GetComponent(typeof(Pickup)));
+            Pickup pickup = (Pickup)other.GetComponent(typeof(Pickup));
             AudioSource.PlayClipAtPoint(pickupSound, transform.position);
             pickup.StartCoroutine(pickup.Die());
             GameObject pickupObject = (GameObject)UnityEngine.Object.Instantiate(pickupPrefab);
